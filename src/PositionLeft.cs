@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class PositionLeft : MonoBehaviour {
+	// Use this for initialization
+	void Start () {
+		// E.g. pivot x 2, left edge 1.5, view edge -5: x becomes -4.5, so the left edge sits on
+		// -5.
+		Vector3 _posWorld = Camera.main.ViewportToWorldPoint (new Vector3 (.0f,.0f,0));
+		Vector3 pos = this.transform.position;
+		float so = pos.x - GetComponent<Renderer> ().bounds.min.x;
+		pos.x = _posWorld.x+so;
+		this.transform.position = pos;
+	}
+}

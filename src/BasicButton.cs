@@ -342,7 +342,7 @@ public class BasicButton : MonoBehaviour {
 			
 			// Any platform not matched below keeps this id.
 			var leaderboardId = "webID";
-			if(GameSettings.getPlatform()==GameSettings.PlatformTypes.iOS){
+			if(GameSettings.getPlatform()==GameSettings.PlatformTypes.ios){
 				leaderboardId = GameSettings.IOS_LEADERBOARD;
 			}else if(GameSettings.getPlatform()==GameSettings.PlatformTypes.android){
 				leaderboardId = GameSettings.GOOGLE_LEADERBOARD;

@@ -103,7 +103,7 @@ public class FamilyControl : MonoBehaviour {
 			// Chooses one of three outcomes with equal chance: the boy runs in, the girl runs in,
 			// or both play at screen centre.
 			case -1: //OFF_SCREEN
-				int x = Utils.randomDistribution (0, 3, 1); // 0, 1, 2
+				int x = Utils.randomDistribution (0, 2, 1); // 0, 1, 2
 				if (x == 0) {
 					this.updateDisplayState(BOY_RUN_IN);
 					dx = _curPos.x < 0 ? 1 : -1;

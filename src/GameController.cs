@@ -462,14 +462,14 @@ public class GameController : MonoBehaviour {
 
         string[] tempArr = tSet.Split(new char[]{ ',' });
 
-        int slot = -1;
+        int slot = -2;
         float tempXX = 0;
         int tempObType = -1;
 
         foreach (string c in tempArr) {
 
             if (c != "-") {
-                // Slot starts at -1, so with five columns the entries map to x = -2, -1, 0, 1, 2
+                // Slot starts at -2, so with five columns the entries map to x = -2, -1, 0, 1, 2
                 // times _xSpacer, centring the row on x 0. A "-" entry skips its column but still
                 // advances the slot.
                 tempXX = slot * _xSpacer;

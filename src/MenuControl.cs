@@ -182,7 +182,7 @@ public class MenuControl : MonoBehaviour
 			_btnStoreGoogle = Instantiate (appStoreGooglePF) as GameObject;
 			_btnStoreGoogle.transform.parent = gameObject.transform;
 			_btnStoreGoogle.transform.localPosition = new Vector3 (-0.64f, -1.24f, 0);
-			_btnStoreGoogle.name = BasicButton.STORE_APPLE;
+			_btnStoreGoogle.name = BasicButton.STORE_GOOGLE;
 			
 			_btnScores = Instantiate (scoreBtnPF) as GameObject;
 			_btnScores.transform.parent = gameObject.transform;

@@ -1,0 +1,38 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>
+/// Stand-in for the licensing portal's links (App Store, Google Play, more games): no browser
+/// here, so each link asked for is recorded in calls and printed.
+/// </summary>
+public class DaltavikGamesAPI {
+
+	private static DaltavikGamesAPI _instance;
+	public static DaltavikGamesAPI instance {
+		get {
+			if (_instance == null) {
+				_instance = new DaltavikGamesAPI();
+			}
+			return _instance;
+		}
+	}
+
+	public List<string> calls = new List<string>();
+
+	private void record(string call) {
+		calls.Add(call);
+		Debug.Log("DaltavikGamesAPI." + call);
+	}
+
+	public void OpenAppStoreLink() {
+		record("OpenAppStoreLink()");
+	}
+
+	public void OpenGooglePlayLink() {
+		record("OpenGooglePlayLink()");
+	}
+
+	public void ShowDaltavikMoreGames() {
+		record("ShowDaltavikMoreGames()");
+	}
+}

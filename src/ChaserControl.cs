@@ -173,6 +173,18 @@ public class ChaserControl : BasicObject {
 		}
 	}
 
+	void OnTriggerEnter2D (Collider2D other) {
+		if (other.tag == "PlayerBird") {
+			BirdControl bc = other.GetComponent<BirdControl>();
+			// A boosting bird is invincible and knocks the chaser off instead.
+			if (bc.invincible) {
+				boostKillDetect(transform.localPosition);
+			} else if (!bc.isDead) {
+				bc.contactWith(tag, transform.localPosition);
+			}
+		}
+	}
+
 	private void playRicochetSFX () {
 		int tmp = Utils.randomDistribution(1, 4, 1);
 		if (tmp == 1) {

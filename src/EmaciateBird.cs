@@ -226,6 +226,14 @@ public class EmaciateBird : BasicObject {
 		}
 	}
 
+	// Its pecks kill through attackManager; a touch only matters to a boosting, invincible bird,
+	// which knocks it off.
+	void OnTriggerEnter2D(Collider2D other){
+		if(other.tag == "PlayerBird" && other.GetComponent<BirdControl>().invincible){
+			boostKillDetect(transform.localPosition);
+		}
+	}
+
 	void playRicochetSFX(){
 		int i = Utils.randomDistribution (1,4,1);
 		if(i == 1){

@@ -184,6 +184,18 @@ public class EmaciatedFlyFast : BasicObject {
 		}
 	}
 
+	void OnTriggerEnter2D(Collider2D other){
+		if(other.tag == "PlayerBird"){
+			BirdControl bc = other.GetComponent<BirdControl>();
+			// A boosting bird is invincible and knocks the fly-by off instead.
+			if(bc.invincible){
+				boostKillDetect(transform.localPosition);
+			}else if(!bc.isDead){
+				bc.contactWith(tag, transform.localPosition);
+			}
+		}
+	}
+
 	void playRicochetSFX(){
 		int i = Utils.randomDistribution (1,4,1);
 		if(i == 1){

@@ -148,6 +148,19 @@ public class FairyControl : MonoBehaviour {
 	}
 	
 	
+	// Collected on touch: contactWith gives the continue, and the fairy leaves.
+	private void OnTriggerEnter2D (Collider2D other) {
+		if (other.tag == "PlayerBird") {
+			BirdControl bc = other.GetComponent<BirdControl>();
+			if (bc.isDead) {
+				return;
+			}
+			bc.contactWith (tag, transform.localPosition);
+			Destroy (this.gameObject);
+		}
+	}
+	
+	
 	private void offTheBottomDetection() {
 		float maxY = GetComponent<Renderer>().bounds.max.y;
 

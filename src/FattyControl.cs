@@ -153,6 +153,19 @@ public class FattyControl : BasicObject {
 		}
 	}
 	
+	// Stay rather than Enter: a boosting bird rises into the body from below, and boostKillDetect
+	// only knocks it off once the bird is above it.
+	private void OnTriggerStay2D (Collider2D other) {
+		if (other.tag == "PlayerBird") {
+			BirdControl bc = other.GetComponent<BirdControl>();
+			if (bc.invincible) {
+				boostKillDetect (transform.localPosition);
+			}else if (!bc.isDead) {
+				bc.contactWith (tag, transform.localPosition);
+			}
+		}
+	}
+	
 	private void playRicochetSFX() {
 		int tmp = Utils.randomDistribution (1, 4, 1);
 		if (tmp == 1) {

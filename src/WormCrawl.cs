@@ -304,4 +304,15 @@ public class WormCrawl : BasicObject {
 		_gc.createImpactAnim(pos);
 		Destroy(gameObject);
 	}
+	
+	void OnTriggerEnter2D(Collider2D other)
+	{
+		// Eaten on touch. contactWith already shows the impact, so the worm only has to go:
+		// killWorm would show a second one.
+		if (other.tag == "PlayerBird" && !_bc.isDead)
+		{
+			_bc.contactWith(tag, transform.localPosition);
+			Destroy(gameObject);
+		}
+	}
 }

@@ -70,7 +70,12 @@ namespace UnityEngine {
 		public static string loadedLevelName { get { return Engine.sceneName; } }
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
 		public static void Quit() { Engine.output("Application.Quit()"); Engine.quitRequested = true; }
-		public static void ExternalEval(string script) { Engine.output("Application.ExternalEval: " + script); }
+		static string _lastEval;
+		// The page's script is printed once for a run of the same script, frame after frame.
+		public static void ExternalEval(string script) {
+			if (script != _lastEval) Engine.output("Application.ExternalEval: " + script);
+			_lastEval = script;
+		}
 		public static void OpenURL(string url) { Engine.output("Application.OpenURL: " + url); }
 	}
 

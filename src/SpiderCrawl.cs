@@ -260,11 +260,9 @@ public class SpiderCrawl : BasicObject
 
 	void OnTriggerEnter2D (Collider2D other)
 	{
-		// Eaten on touch. contactWith already shows the impact and legs, so the spider only has to
-		// go: killSpider would show a second impact.
 		if (other.tag == "PlayerBird" && !_bc.isDead) {
 			_bc.contactWith (tag, transform.localPosition);
-			Destroy (gameObject);
+			killSpider (transform.localPosition);
 		}
 	}
 }

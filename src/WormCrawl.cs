@@ -307,12 +307,10 @@ public class WormCrawl : BasicObject {
 	
 	void OnTriggerEnter2D(Collider2D other)
 	{
-		// Eaten on touch. contactWith already shows the impact, so the worm only has to go:
-		// killWorm would show a second one.
 		if (other.tag == "PlayerBird" && !_bc.isDead)
 		{
 			_bc.contactWith(tag, transform.localPosition);
-			Destroy(gameObject);
+			killWorm(transform.localPosition);
 		}
 	}
 }

@@ -6,7 +6,7 @@ public static class GameSettings {
 
 	public static string IOS_LEADERBOARD = "ios_leaderboard";
 	public static string GOOGLE_LEADERBOARD = "google_leaderboard";
-	public static string WEB_LEADERBOARD = "web_leaderboard";
+	public static string WEB_LEADERBOARD = "webID";
 
 	public static PlatformTypes getPlatform(){//=======platform the game runs on, as the host sets it
 		if(Application.platform == RuntimePlatform.IPhonePlayer){

@@ -53,7 +53,7 @@ public class ScoresScreen : MonoBehaviour {
 		_gc = GameObject.FindWithTag("GameController").GetComponent<GameController>();
 		
 
-		if (_gc.newHighScore) {
+		if (_gc.newHighScore && PlayerPrefs.GetInt("lastScoreSubmitted", 0) < GameController.scoreHigh) {
 			canSubmit = true;
 		}
 

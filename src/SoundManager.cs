@@ -421,10 +421,10 @@ public class SoundManager : MonoBehaviour {
 	
 	public static void toggleMusic(){//no output toggle on off
 		
-		// Muting stops the music outright, so its play position is lost.
+		// Muting stops the music outright, so its play position is lost: unmuting plays it again.
 		_muteMusic = !_muteMusic;
 		if(_muteMusic){ stopMusic(); }
-		else{restartMusic();}
+		else{GetMusicAudioSource().Play();}
 		
 	}
 	

@@ -62,7 +62,6 @@ public static class Host {
 		StringBuilder text = new StringBuilder();
 		List<string> sounds = new List<string>();
 		foreach (GameObject go in Engine.Live()) {
-			if (!go.activeInHierarchy) continue;
 			Renderer r = go.GetComponent<Renderer>();
 			if (r != null && r.enabled) {
 				TextMesh t = go.GetComponent<TextMesh>();

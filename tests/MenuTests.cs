@@ -36,7 +36,7 @@ public class MenuTests {
 	}
 
 	static GameObject Shown(string name) {
-		return Engine.Live().FindLast(g => g.name == name && g.activeInHierarchy && g.GetComponent<Renderer>() != null && g.GetComponent<Renderer>().enabled);
+		return Engine.Live().FindLast(g => g.name == name && g.GetComponent<Renderer>() != null && g.GetComponent<Renderer>().enabled);
 	}
 
 	static void ClickOn(params string[] names) {

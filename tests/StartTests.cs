@@ -4,7 +4,7 @@ using Xunit;
 // The intro (job 1), the title (2), a first jump (3), sound (11) and achievements (12).
 public class StartTests {
 	static GameObject Named(string name) {
-		return Engine.Live().FindLast(g => g.name == name && g.activeInHierarchy);
+		return Engine.Live().FindLast(g => g.name == name);
 	}
 
 	static void ClickOn(string name) {

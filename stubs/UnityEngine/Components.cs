@@ -7,7 +7,6 @@ namespace UnityEngine {
 	public class Sprite : Object {
 		public Vector2 size;
 		public Sprite(string name, float width, float height) { this.name = name; size = new Vector2(width, height); }
-		public Bounds bounds { get { return new Bounds(Vector3.zero, size); } }
 	}
 
 	public class Renderer : Component {
@@ -37,9 +36,7 @@ namespace UnityEngine {
 
 	public class TextMesh : Component {
 		public string text = "";
-		public Color color = Color.white;
 		public float characterSize = 1f;
-		public int fontSize;
 	}
 
 	public class Collider2D : Behaviour {
@@ -52,7 +49,7 @@ namespace UnityEngine {
 
 	// Its size is the sprite's when it is added to an object that shows one, as in the editor.
 	public class BoxCollider2D : Collider2D {
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		internal override Vector2 localSize { get { return size; } }
 		internal override void onAdded() {
 			SpriteRenderer r = GetComponent<SpriteRenderer>();
@@ -63,7 +60,6 @@ namespace UnityEngine {
 	// Orthographic, looking down +z, filling Screen.width x Screen.height.
 	public class Camera : Behaviour {
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public static Camera main {
 			get {
 				GameObject go = GameObject.FindWithTag("MainCamera");
@@ -106,7 +102,6 @@ namespace UnityEngine {
 		public float pitch = 1f;
 		public bool loop;
 		public bool mute;
-		public bool playOnAwake;
 		bool _playing;
 		bool _paused;
 		float _started;
@@ -116,7 +111,6 @@ namespace UnityEngine {
 		public void Stop() { _playing = false; _paused = false; }
 		public void Pause() { if (isPlaying) { _paused = true; _pausedAt = Engine.realTime; } }
 		public void UnPause() { if (_paused) { _paused = false; _started += Engine.realTime - _pausedAt; } }
-		public void PlayOneShot(AudioClip c) { clip = c; Play(); }
 		public float time {
 			get { float t = (_paused ? _pausedAt : Engine.realTime) - _started; return clip == null || clip.length <= 0 ? t : t % clip.length; }
 			set { _started = Engine.realTime - value; }

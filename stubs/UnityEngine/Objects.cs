@@ -28,8 +28,7 @@ namespace UnityEngine {
 			return Engine.instantiate(original, position, rotation);
 		}
 		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.instantiate(original, null, null); }
-		public static void Destroy(Object obj) { Engine.destroy(obj, 0f); }
-		public static void Destroy(Object obj, float t) { Engine.destroy(obj, t); }
+		public static void Destroy(Object obj) { Engine.destroy(obj); }
 		public static void DontDestroyOnLoad(Object target) {
 			GameObject go = target is Component ? ((Component)target).gameObject : target as GameObject;
 			go.transform.root.gameObject.keepOnLoad = true;
@@ -42,8 +41,6 @@ namespace UnityEngine {
 		internal bool keepOnLoad;
 		internal long order;
 		public string tag = "Untagged";
-		public int layer;
-		bool _active = true;
 
 		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
@@ -56,9 +53,6 @@ namespace UnityEngine {
 
 		public Transform transform { get { return (Transform)components[0]; } }
 		public GameObject gameObject { get { return this; } }
-		public bool activeSelf { get { return _active; } }
-		public bool activeInHierarchy { get { return _active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		public void SetActive(bool value) { _active = value; }
 
 		public T GetComponent<T>() where T : class {
 			foreach (Component c in components) {
@@ -86,20 +80,14 @@ namespace UnityEngine {
 			Engine.added(c);
 			return c;
 		}
-		public bool CompareTag(string t) { return tag == t; }
-
-		public static GameObject Find(string name) {
-			foreach (GameObject go in Engine.live()) if (go.name == name && go.activeInHierarchy) return go;
-			return null;
-		}
 		public static GameObject FindWithTag(string tag) {
-			foreach (GameObject go in Engine.live()) if (go.tag == tag && go.activeInHierarchy) return go;
+			foreach (GameObject go in Engine.live()) if (go.tag == tag) return go;
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.live()) if (go.tag == tag && go.activeInHierarchy) found.Add(go);
+			foreach (GameObject go in Engine.live()) if (go.tag == tag) found.Add(go);
 			return found.ToArray();
 		}
 	}
@@ -111,7 +99,6 @@ namespace UnityEngine {
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 		internal virtual void onAdded() { }
 	}
 
@@ -122,7 +109,6 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Behaviour {
 		internal bool started;
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class Transform : Component, IEnumerable {
@@ -135,7 +121,6 @@ namespace UnityEngine {
 		public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
 		public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
 		public Vector3 localScale { get { return _localScale; } set { _localScale = value; } }
-		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position {
 			get { return _parent == null ? _localPosition : _parent.TransformPoint(_localPosition); }
@@ -145,10 +130,7 @@ namespace UnityEngine {
 			get { return _parent == null ? _localRotation : _parent.rotation * _localRotation; }
 			set { _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 		public Vector3 InverseTransformPoint(Vector3 p) {
@@ -174,14 +156,10 @@ namespace UnityEngine {
 			_localScale = new Vector3(ps.x == 0 ? 0 : scale.x / ps.x, ps.y == 0 ? 0 : scale.y / ps.y, ps.z == 0 ? 0 : scale.z / ps.z);
 		}
 		public Transform root { get { return _parent == null ? this : _parent.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int i) { return children[i]; }
 		public Transform Find(string n) {
 			foreach (Transform c in children) if (c.name == n) return c;
 			return null;
 		}
-		public void Translate(Vector3 d) { position += rotation * d; }
-		public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
 		public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 	}
 }

@@ -6,7 +6,7 @@ using System.IO;
 
 namespace UnityEngine {
 	public enum KeyCode {
-		None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32,
+		None = 0, Backspace = 8, Escape = 27, Space = 32,
 		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
 	}
 
@@ -21,13 +21,11 @@ namespace UnityEngine {
 		public static Vector3 mousePosition;
 		public static string inputString = "";
 
-		public static bool GetMouseButton(int b) { return button[b]; }
 		public static bool GetMouseButtonDown(int b) { return buttonDown[b]; }
 		public static bool GetMouseButtonUp(int b) { return buttonUp[b]; }
 		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
 		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
-		public static bool GetKey(string name) { return GetKey(keyNamed(name)); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(keyNamed(name)); }
 		public static bool GetKeyUp(string name) { return GetKeyUp(keyNamed(name)); }
 		public static KeyCode keyNamed(string name) {
@@ -47,17 +45,12 @@ namespace UnityEngine {
 	public static class Time {
 		public static float deltaTime;
 		public static float fixedDeltaTime = 0.02f;
-		public static float unscaledDeltaTime;
-		public static float time;
 		public static float timeSinceLevelLoad;
-		public static int frameCount;
 		public static float timeScale = 1f;
 	}
 
 	public static class Debug {
 		public static void Log(object message) { Engine.output(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 
 	public enum RuntimePlatform { WebGLPlayer, IPhonePlayer, Android, WindowsWebPlayer, OSXEditor, WindowsEditor }
@@ -66,8 +59,6 @@ namespace UnityEngine {
 		// The host sets it from its platform argument.
 		public static RuntimePlatform platform = RuntimePlatform.WebGLPlayer;
 		public static int targetFrameRate;
-		public static bool isEditor { get { return false; } }
-		public static string loadedLevelName { get { return Engine.sceneName; } }
 		public static void LoadLevel(string name) { Engine.pendingScene = name; }
 		public static void Quit() { Engine.output("Application.Quit()"); Engine.quitRequested = true; }
 		static string _lastEval;
@@ -76,7 +67,6 @@ namespace UnityEngine {
 			if (script != _lastEval) Engine.output("Application.ExternalEval: " + script);
 			_lastEval = script;
 		}
-		public static void OpenURL(string url) { Engine.output("Application.OpenURL: " + url); }
 	}
 
 	// Kept in a file (Engine.prefsPath) so that values last between runs.
@@ -99,23 +89,11 @@ namespace UnityEngine {
 		}
 		internal static void reload() { _values = null; }
 
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { string v; return values.TryGetValue(key, out v) && int.TryParse(v, out int i) ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) {
-			string v;
-			return values.TryGetValue(key, out v) && float.TryParse(v, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
-		}
-		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { string v; return values.TryGetValue(key, out v) ? v : defaultValue; }
-		public static void SetInt(string key, int value) { set(key, value.ToString()); }
-		public static void SetFloat(string key, float value) { set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
-		public static void SetString(string key, string value) { set(key, value.Replace("\n", " ").Replace("\t", " ")); }
-		public static void DeleteKey(string key) { values.Remove(key); Save(); }
-		public static void DeleteAll() { values.Clear(); Save(); }
-		static void set(string key, string value) { values[key] = value; Save(); }
-		public static void Save() {
+		public static void SetInt(string key, int value) { values[key] = value.ToString(); save(); }
+		public static void DeleteAll() { values.Clear(); save(); }
+		static void save() {
 			List<string> lines = new List<string>();
 			foreach (KeyValuePair<string, string> kv in values) lines.Add(kv.Key + "\t" + kv.Value);
 			string dir = Path.GetDirectoryName(Path.GetFullPath(Engine.prefsPath));
@@ -127,6 +105,5 @@ namespace UnityEngine {
 	public static class Resources {
 		// A blank placeholder clip named for its path, one second long.
 		public static Object Load(string path) { return new AudioClip(path.Substring(path.LastIndexOf('/') + 1), 1f); }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 }

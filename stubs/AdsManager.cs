@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Stand-in for the interstitial ad network: LoadAd loads one ad, and the next break (a restart or
-/// the end of a game) shows it if one is loaded. Calls are recorded in calls and printed.
+/// the end of a game) shows it if one is loaded. Each call is printed.
 /// </summary>
 public class AdsManager {
 
@@ -17,11 +16,9 @@ public class AdsManager {
 		}
 	}
 
-	public List<string> calls = new List<string>();
 	public bool adLoaded;
 
 	private void record(string call) {
-		calls.Add(call);
 		Debug.Log("AdsManager." + call);
 	}
 

@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Stand-in for the cross-promotion plugin's more-games page: no browser here, so each opening is
-/// recorded in calls and printed.
+/// printed.
 /// </summary>
 public class CrossPromotion {
 
@@ -17,10 +16,8 @@ public class CrossPromotion {
 		}
 	}
 
-	public List<string> calls = new List<string>();
 
 	public void OpenMoreRalnozo() {
-		calls.Add("OpenMoreRalnozo()");
 		Debug.Log("CrossPromotion.OpenMoreRalnozo()");
 	}
 }

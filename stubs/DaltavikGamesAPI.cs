@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Stand-in for the licensing portal's links (App Store, Google Play, more games): no browser
-/// here, so each link asked for is recorded in calls and printed.
+/// here, so each link asked for is printed.
 /// </summary>
 public class DaltavikGamesAPI {
 
@@ -17,10 +16,8 @@ public class DaltavikGamesAPI {
 		}
 	}
 
-	public List<string> calls = new List<string>();
 
 	private void record(string call) {
-		calls.Add(call);
 		Debug.Log("DaltavikGamesAPI." + call);
 	}
 

@@ -4,19 +4,17 @@ using System.Collections.Generic;
 /// <summary>
 /// Stand-in for the mobile game-services plugin: leaderboards, achievements, analytics, social
 /// share, exit dialog, sign-in, video ads and in-app billing. Nothing leaves the machine: every call
-/// is recorded in calls and printed with Debug.Log. Billing always answers unpaid.
+/// is printed with Debug.Log. Billing always answers unpaid.
 /// </summary>
 public static class GameServices {
 
 	public enum SocialServices { Facebook, Twitter, Generic }
 
-	public static List<string> calls = new List<string>();
 	private static Dictionary<string, int> _bestScores = new Dictionary<string, int>();
 	private static List<string> _achievements = new List<string>();
 	private static bool _signedIn;
 
 	private static void record(string call) {
-		calls.Add(call);
 		Debug.Log("GameServices." + call);
 	}
 

@@ -1,9 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Stand-in for the web game portal's API: awards, score submission and the portal's branding
-/// logo. Calls are recorded in calls and printed with Debug.Log; awards are kept once each.
+/// logo. Each call is printed with Debug.Log.
 /// </summary>
 public class SpilGamesAPI {
 
@@ -22,20 +21,13 @@ public class SpilGamesAPI {
 		}
 	}
 
-	public List<string> calls = new List<string>();
-	public List<string> awarded = new List<string>();
-	public bool logoShown;
 
 	private void record(string call) {
-		calls.Add(call);
 		Debug.Log("SpilGamesAPI." + call);
 	}
 
 	public void AwardSubmit(string id) {
 		record("AwardSubmit(" + id + ")");
-		if (!awarded.Contains(id)) {
-			awarded.Add(id);
-		}
 	}
 
 	public void ScoreSubmit(int score) {
@@ -43,12 +35,10 @@ public class SpilGamesAPI {
 	}
 
 	public void showLogo() {
-		logoShown = true;
 		record("showLogo()");
 	}
 
 	public void hideLogo() {
-		logoShown = false;
 		record("hideLogo()");
 	}
 }

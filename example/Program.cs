@@ -99,7 +99,7 @@ public static class Host {
 	}
 
 	public static void Main(string[] args) {
-		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "arcade-standin", "PlayerPrefs.txt");
+		string prefs = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "arcade-standin", "PlayerPrefs.txt");
 		Start(args.Length > 0 ? args[0] : "web", prefs, 1);
 		string line;
 		while ((line = Console.ReadLine()) != null) {

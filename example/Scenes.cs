@@ -399,7 +399,7 @@ public static class Scenes {
 	}
 
 	static void fillGenerator(Generator g) {
-		GameObject tie = sprite("StringTie", 0.1f, 0.15f);
+		GameObject tie = sprite("StringTie", "Rope", 0.1f, 0.15f);
 		tie.AddComponent<StringTie>().sprites = frames("string_tie", 3, 0.1f, 0.15f);
 		g.stringTiePF = prefab(tie);
 
@@ -451,7 +451,7 @@ public static class Scenes {
 		ff.deadSprites = frames("flyby_dead", 4, 0.5f, 0.4f);
 		g.EmaciatedFlybyPF = prefab(flyby);
 
-		GameObject family = sprite("Family", 0.6f, 0.8f);
+		GameObject family = sprite("Family", "Foliage", 0.6f, 0.8f);
 		FamilyControl fam = family.AddComponent<FamilyControl>();
 		fam.boyWaitSprites = frames("boy_wait", 6, 0.6f, 0.8f);
 		fam.boyThrowSprites = frames("boy_throw", 6, 0.6f, 0.8f);
@@ -476,7 +476,7 @@ public static class Scenes {
 		g.FoliageBackLightGroups = foliage("FoliageBackLight", 0.5f);
 		g.FoliageFrontGroups = foliage("FoliageFront", 0.4f);
 
-		g.CageBGPF = particle<Paralax>("CageBG", "Untagged", 2.2f, 3.8f);
+		g.CageBGPF = particle<Paralax>("CageBG", "Foliage", 2.2f, 3.8f);
 
 		GameObject death = box("DeathLine", "DeathLine", 4f, 0.2f);
 		death.AddComponent<DeathLine>();

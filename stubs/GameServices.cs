@@ -54,8 +54,10 @@ public static class GameServices {
 		record("SocialShareWithScreenshot(" + service + ", " + message + ")");
 	}
 
+	// The player confirms the exit, and the game hears it as the plugin's message would tell it.
 	public static void ShowExitConfirm() {
 		record("ShowExitConfirm()");
+		GameObject.FindWithTag("GameController").GetComponent<GameController>().ExternalQuit();
 	}
 
 	public static bool IsPlayerSignedIn() {

@@ -259,15 +259,13 @@ public class MenuTests {
 	}
 
 	[Fact]
-	public void EscapeOnTheTitleOrEndMenuAsksToExit() {
+	public void EscapeOnTheTitleOrEndMenuAsksToExitAndTheConfirmQuits() {
 		Play.Title();
-		Host.Key("escape");
-		Assert.Single(Play.Printed, "GameServices.ShowExitConfirm()");
-		Host.Key("space");
-		Host.Wait(3);
-		Die();
-		Host.Key("escape");
-		Assert.Equal(2, Play.Printed.FindAll(line => line == "GameServices.ShowExitConfirm()").Count);
+		Assert.True(Host.Run("key escape") == false && Play.Said("GameServices.ShowExitConfirm()") && Play.Said("Application.Quit()"));
+		EndMenu();
+		Assert.False(Engine.QuitRequested);
+		Assert.False(Host.Run("key escape"));
+		Assert.True(Play.Said("GameServices.ShowExitConfirm()") && Play.Said("Application.Quit()"));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -161,6 +161,9 @@ public class StartTests {
 		Host.Wait(3);
 		Jump();
 		Pause("retry");
+		Jump();
+		string screen = Host.Show();
+		Assert.True(screen.Split("Family(Clone)").Length == 2 && screen.Split("CageBG(Clone)").Length == 2, screen);
 		Die();
 		Assert.Equal(first + GameController.score, SaveData.getAchievementScore("total_ropes"));
 		Assert.Empty(Engine.Errors);

@@ -392,7 +392,7 @@ public class BasicButton : MonoBehaviour {
 			if(GameSettings.getPlatform() == GameSettings.PlatformTypes.web){
 				DaltavikGamesAPI.instance.OpenGooglePlayLink();
 			}else{
-				Application.ExternalEval("GameAPI.Branding.getLink('ralnozo').action();");
+				CrossPromotion.instance.OpenMoreRalnozo();
 			}
 		}else if(_type==REMOVE_ADS){
 			SoundManager.PlaySFX(SoundManager.SFXTypes.btn_click, 1f, 1f, false, false);

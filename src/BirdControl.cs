@@ -990,7 +990,7 @@ public class BirdControl : BasicObject {
 			RopeDisplay rp = other.GetComponent<RopeDisplay>();
 			_ropeContact = true;
 			// While boosting, passing an unsafe rope scores once per new id, just as landing does.
-			if(_displayState == BOOST && _rd != null && !_rd.isSafe && rp.id > ropeID){
+			if(_displayState == BOOST && !rp.isSafe && rp.id > ropeID){
 				ropeID = rp.id;
 				_gc.addToScore(1);
 			}

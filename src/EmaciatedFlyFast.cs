@@ -54,13 +54,13 @@ public class EmaciatedFlyFast : BasicObject {
 		_curPos = transform.localPosition;
 
 		Vector3 s = transform.localScale;
-		// Both branches set the same values, so every flyer begins heading right.
+		// A flyer heads across the screen, away from the side it starts on.
 		if (_curPos.x < 0) {
 			_dx = 1;
 			s.x = -1;
 		}else{
-			_dx = 1;
-			s.x = -1;
+			_dx = -1;
+			s.x = 1;
 		}
 
 		transform.localScale = s;
@@ -98,13 +98,13 @@ public class EmaciatedFlyFast : BasicObject {
 				if(_sIndex == 4){
 					volume = getVolume();
 					if(volume > 0){
-						SoundManager.PlaySFX(SoundManager.SFXTypes.peak , 1f, 1f, false);
+						SoundManager.PlaySFX(SoundManager.SFXTypes.peak , volume, 1f, false);
 					}
 
 				}else if(_sIndex == 24){
 					volume = getVolume();
 					if(volume > 0){
-						SoundManager.PlaySFX(SoundManager.SFXTypes.unpeak , 1f, 1f, false);
+						SoundManager.PlaySFX(SoundManager.SFXTypes.unpeak , volume, 1f, false);
 					}
 				}
 			}

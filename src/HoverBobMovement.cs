@@ -22,7 +22,7 @@ public class HoverBobMovement : MonoBehaviour {
 		int i = (int)(Time.timeSinceLevelLoad * speed);
 		i = i % _yy.Length;
 		Vector3 tempPos = _startPos;
-		_startPos.y = _yy[i] + _startPos.y;
+		tempPos.y = _yy[i] + _startPos.y;
 		this.transform.localPosition = tempPos;
 	}
 

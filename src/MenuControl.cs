@@ -347,7 +347,9 @@ public class MenuControl : MonoBehaviour
 		_vy = 2f;
 	
 		Instantiate (logoPF, transform.position, Quaternion.identity);
-		_btnPlay.GetComponent<ButtonAnimated> ().dormant = true;
+		if (_btnPlay != null) {
+			_btnPlay.GetComponent<ButtonAnimated> ().dormant = true;
+		}
 	}
 
 	void cleanUp ()

@@ -50,7 +50,7 @@ public class MeterCell : MonoBehaviour
 		if (_index >= sprites.Length) {
 			_index = sprites.Length - 1;
 			_animatedIn = true;
-			updateFrame = false;
+			updateFrame = true;
 		}
 
 		if (updateFrame) {

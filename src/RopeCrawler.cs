@@ -80,9 +80,9 @@ public class RopeCrawler : BasicObject
 		}
 
 
-		// Each live rope overrides y when pos.x lies within its bounds, so with overlapping ropes
-		// the last one in the list wins.
-		for (int i = 0; i < _ropes.Count; i++) {
+		// While crawling, each live rope overrides y when pos.x lies within its bounds, so with
+		// overlapping ropes the last one in the list wins.
+		for (int i = 0; state == CRAWL && i < _ropes.Count; i++) {
 			GameObject r = _ropes [i];
 			if (r != null) {
 				pos = r.GetComponent<RopeDisplay> ().yFromX (pos);

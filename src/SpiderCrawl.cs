@@ -143,8 +143,8 @@ public class SpiderCrawl : BasicObject
     if(_bc.isDead){ return false;}
     if(!_bc.onGround){ return false;}
 
-    // Only the first rope in the list is compared, and the list must not be empty.
-    if(_bc.ropeID == _ropes[0].GetComponent<RopeDisplay>().id){
+    // Only the first rope in the list is compared, while it lasts; the list must not be empty.
+    if(_ropes[0] != null && _bc.ropeID == _ropes[0].GetComponent<RopeDisplay>().id){
       return true;
     }
     return false;

@@ -27,7 +27,7 @@ public class TitleSliderControl : MonoBehaviour {
 	
 	public void slideIn(){
 		_slideIn = true;
-		vy = 0.0f;
+		vy = -3.0f;
 		speed = 3.0f;
 	}
 	
@@ -44,8 +44,7 @@ public class TitleSliderControl : MonoBehaviour {
 			}
 		} else if (_slideIn){
 			_curPos.y += vy * Time.deltaTime;
-			// vy is zero after slideIn, so this only snaps to 0 when the logo already sits below
-			// 0.1.
+			// The logo drops at 3 per second and snaps to 0 once it is below 0.1.
 			if (_curPos.y < 0.1){
 				_curPos.y = 0.0f;
 				_slideIn = false;

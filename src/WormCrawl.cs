@@ -177,8 +177,8 @@ public class WormCrawl : BasicObject {
 		{
 			
 			float dx = _bird.transform.localPosition.x - transform.localPosition.x;
-			// Flinches again when the grounded bird lies ahead in the direction of crawl.
-			if (_bc.onGround && _dx * dx > 0)//i.e same rope and same side of the rope
+			// Flinches again when the bird on its rope lies ahead in the direction of crawl.
+			if (_sameRope && _dx * dx > 0)//i.e same rope and same side of the rope
 			{
 				updateDisplayState(SHOCK);
 			}

@@ -44,6 +44,14 @@ public class ContactTests {
 		Jump(0.2f, 2.5f);
 		Assert.StartsWith("worm_crawl", Sprite(worm));
 		Assert.True(worm.transform.position.x > wormX + 0.1f, worm.transform.position.x + " vs " + wormX);
+		// A spider whose first rope is gone walks on along the other.
+		RopeDisplay rope = Bc.GetRopeDisplay();
+		GameObject gone = GameObject.FindGameObjectsWithTag("Rope").First(r => r.GetComponent<RopeDisplay>() is RopeDisplay rd && rd.id != rope.id);
+		Gen.createSpiderCrawler(new Vector3(0.9f, OnBird.y, 0), rope.leftEndV3, rope.rightEndV3, Master, new List<GameObject> { gone, rope.gameObject }, rope.id);
+		Object.Destroy(gone);
+		GameObject walker = Engine.Live().FindLast(g => g.tag == "Spider");
+		Host.Wait(0.3f);
+		Assert.True(walker.transform.localPosition.x < 0.8f);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -57,7 +65,12 @@ public class ContactTests {
 		GameObject flyer = Named("EmaciatedFlyer(Clone)");
 		Host.Wait(0.3f);
 		Assert.StartsWith("flyer_dead", Sprite(flyer));
-		Host.Wait(3);
+		// Each rope that scores is unsafe, the safe one that ends the boost included.
+		for (int frame = 0; frame < 180; frame++) {
+			int score = GameController.score;
+			Host.Wait(1 / 60f);
+			if (GameController.score > score) Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Rope"), r => r.GetComponent<RopeDisplay>() is RopeDisplay rd && rd.id == Bc.ropeID && rd.isSafe);
+		}
 		Assert.True(GameController.score >= 8);
 		Assert.False(Play.Controller.boostBird || Bc.invincible || Bc.isDead);
 		Assert.True(Bc.onGround && Bc.GetRopeDisplay().isSafe);
@@ -94,6 +107,12 @@ public class ContactTests {
 			Assert.True(Bc.isDead, hazard.Key);
 			Assert.Empty(Engine.Errors);
 		}
+		// A fly-by that starts on the right half crosses the screen leftward.
+		Play.Game();
+		Gen.createEmaciatedFlyby(new Vector3(0.6f, OnBird.y + 1f, 0), Master, 99);
+		Host.Wait(0.5f);
+		Assert.True(Named("EmaciatedFlyby(Clone)").transform.localPosition.x < 0.5f);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]

@@ -88,6 +88,11 @@ public class MenuTests {
 		Host.Wait(1);
 		Assert.Equal(Play.Controller.IN_GAME, Play.Controller.state);
 		Assert.Equal("0", Digits("ScoreDisplay"));
+		// An end menu whose play button is gone starts the new game by itself.
+		Die();
+		Object.Destroy(Shown("play"));
+		Host.Wait(1);
+		Assert.Equal(Play.Controller.IN_GAME, Play.Controller.state);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -65,7 +65,7 @@ public class ContactTests {
 		GameObject flyer = Named("EmaciatedFlyer(Clone)");
 		Host.Wait(0.3f);
 		Assert.StartsWith("flyer_dead", Sprite(flyer));
-		// Each rope that scores is unsafe, the safe one that ends the boost included.
+		// No safe rope scores, not even the one that ends the boost.
 		for (int frame = 0; frame < 180; frame++) {
 			int score = GameController.score;
 			Host.Wait(1 / 60f);

@@ -36,8 +36,3 @@ public class AdapterManager : MonoBehaviour {
             if (SpilGamesAPI.QA_DEBUG) SpilGamesAPI.instance.AwardSubmit("award5");   Debug.Log("H down");  }
     }
 }
-
-internal class EmptyMarker {
-    public EmptyMarker() {
-    }
-}

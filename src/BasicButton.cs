@@ -341,7 +341,7 @@ public class BasicButton : MonoBehaviour {
 			SoundManager.PlaySFX(SoundManager.SFXTypes.btn_click, 1f, 1f, false, false);
 			
 			// Any platform not matched below keeps this id.
-			var leaderboardId = "webID";
+			var leaderboardId = GameSettings.WEB_LEADERBOARD;
 			if(GameSettings.getPlatform()==GameSettings.PlatformTypes.ios){
 				leaderboardId = GameSettings.IOS_LEADERBOARD;
 			}else if(GameSettings.getPlatform()==GameSettings.PlatformTypes.android){

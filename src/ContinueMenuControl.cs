@@ -48,16 +48,16 @@ public class ContinueMenuControl : MonoBehaviour {
 		// No button alone.
 		if (_gc.GetFairyCollected ()) {
 			addYesButton ();
-			addMessage(0);
+			addMessage(ContinueMess.BUG);
 			GameServices.TrackScreenView ("Continue Screen Fairy Collected");
 		} else if (GameServices.IsVideoAdAvailable ()) {
 			addYesAdButton ();
-			addMessage(1);
+			addMessage(ContinueMess.AD);
 			GameServices.TrackScreenView ("Continue Screen Ad Avail");
 		} else {
 			// With no Yes button, the No button is centred.
 			_noBtn.transform.localPosition = new Vector3 (0, -0.7f, 0);
-			addMessage (2);
+			addMessage (ContinueMess.NOT_AVAIL);
 		}
 	}
 

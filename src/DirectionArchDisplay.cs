@@ -140,8 +140,8 @@ public class DirectionArchDisplay : MonoBehaviour {
 			GameObject go = _dots[i];
 			SpriteRenderer sr = go.GetComponent<Renderer>() as SpriteRenderer;
 
-			// With _alpha 1, dot 0 gets 1.0 and dot 9 gets 0.1; the 10 assumes _numDots is 10.
-			float sAlpha = baseAlpha + (incAlpha * (10 - i));
+			// With _alpha 1, dot 0 gets 1.0 and dot 9 gets 0.1.
+			float sAlpha = baseAlpha + (incAlpha * (_numDots - i));
 			if(sAlpha < 0f){
 				sAlpha = 0f;
 			}

@@ -102,7 +102,7 @@ public class FamilyControl : MonoBehaviour {
 		switch (_displayState) {
 			// Chooses one of three outcomes with equal chance: the boy runs in, the girl runs in,
 			// or both play at screen centre.
-			case -1: //OFF_SCREEN
+			case OFF_SCREEN:
 				int x = Utils.randomDistribution (0, 2, 1); // 0, 1, 2
 				if (x == 0) {
 					this.updateDisplayState(BOY_RUN_IN);
@@ -120,7 +120,7 @@ public class FamilyControl : MonoBehaviour {
 					transform.position = _curPos;
 				}
 				break;
-			case 10: // BOY_GIRL_FIGHT
+			case BOY_GIRL_FIGHT:
 				if (_animLooped) {
 					Vector3 s = transform.localScale;
 					s.x *= -1;
@@ -139,7 +139,7 @@ public class FamilyControl : MonoBehaviour {
 					transform.localScale = new Vector3(dx, 1, 1);
 				}
 				break;
-			case 2: // BOY_RUN_IN
+			case BOY_RUN_IN:
 				// A positive product means the runner has crossed the centre line in the direction
 				// of travel, which is where a run-in ends.
 				if (_vx * _curPos.x > 0) {
@@ -154,7 +154,7 @@ public class FamilyControl : MonoBehaviour {
 					}
 				}
 				break;
-			case 0: //BOY_WAIT
+			case BOY_WAIT:
 				if (_gc.throwRubbish) {
 					this.updateDisplayState(BOY_THROW);
 				}else if (Utils.randomPosOrNeg() > 0) {
@@ -166,7 +166,7 @@ public class FamilyControl : MonoBehaviour {
 					transform.localScale = new Vector3(rand, 1, 1);
 				}
 				break;
-			case 4: //BOY_IDLE
+			case BOY_IDLE:
 				if (_animLooped) {
 					if (Utils.randomPosOrNeg() > 0) {
 						this.updateDisplayState(BOY_RUN_OUT);
@@ -179,7 +179,7 @@ public class FamilyControl : MonoBehaviour {
 					}
 				}
 				break;
-			case 1: //BOY_RUN_OUT
+			case BOY_RUN_OUT:
 				// Only counts as off screen once the whole sprite is past an edge, using the half
 				// width.
 				if (_curPos.x - _halfWidth > _gc.edgeRight || _curPos.x + _halfWidth < _gc.edgeLeft) {
@@ -203,7 +203,7 @@ public class FamilyControl : MonoBehaviour {
 					}
 				}
 				break;
-			case 7: // GIRL_RUN_IN
+			case GIRL_RUN_IN:
 				if (_vx * _curPos.x > 0) {
 					transform.localScale = new Vector3(1, 1, 1);
 					if (_gc.throwRubbish) {
@@ -214,7 +214,7 @@ public class FamilyControl : MonoBehaviour {
 					}
 				}
 				break;
-			case 5: //GIRL_WAIT
+			case GIRL_WAIT:
 				if (_gc.throwRubbish) {
 					this.updateDisplayState(GIRL_THROW);
 				}else if (Utils.randomPosOrNeg() > 0) {
@@ -226,7 +226,7 @@ public class FamilyControl : MonoBehaviour {
 					transform.localScale = new Vector3(rand, 1, 1);
 				}
 				break;
-			case 9: //GIRL_IDLE
+			case GIRL_IDLE:
 				if (_animLooped) {
 					if (Utils.randomPosOrNeg() > 0) {
 						this.updateDisplayState(GIRL_RUN_OUT);
@@ -239,7 +239,7 @@ public class FamilyControl : MonoBehaviour {
 					}
 				}
 				break;
-			case 6: //GIRL_RUN_OUT
+			case GIRL_RUN_OUT:
 				if (_curPos.x - _halfWidth > _gc.edgeRight || _curPos.x + _halfWidth < _gc.edgeLeft) {
 					if (Utils.randomPosOrNeg() > 0) {
 						this.updateDisplayState(OFF_SCREEN);
@@ -259,7 +259,7 @@ public class FamilyControl : MonoBehaviour {
 					}
 				}
 				break;
-			case 3: //BOY_THROW
+			case BOY_THROW:
 				if (_animLooped) {
 					// Rubbish is spawned only once the throw animation ends, so it appears after
 					// the throwing motion.
@@ -267,7 +267,7 @@ public class FamilyControl : MonoBehaviour {
 					this.updateDisplayState(BOY_WAIT);
 				}
 				break;
-			case 8: //GIRL_THROW
+			case GIRL_THROW:
 				if (_animLooped) {
 					_gc.GenerateRubbish();
 					this.updateDisplayState(GIRL_WAIT);

@@ -474,10 +474,9 @@ public class GameController : MonoBehaviour {
                 // advances the slot.
                 tempXX = slot * _xSpacer;
                 tempObType = int.Parse(c);
-                // A special value of 0 (R_SAFE, which has the same value as ALIGN_NONE) means the
-                // row has ropes at both ends, so the last two ropes are passed on; an aligned row
-                // added only one rope.
-                int numRopes = (special == 0) ? 2 : 1;
+                // ALIGN_NONE means the row has ropes at both ends, so the last two ropes are passed
+                // on; an aligned row added only one rope.
+                int numRopes = (special == ALIGN_NONE) ? 2 : 1;
                 createObjectSeperates(tempObType, tempXX, numRopes, id);
             }
             slot++;
@@ -1147,7 +1146,7 @@ public class GameController : MonoBehaviour {
             SaveData.saveTodayHighScore(score);
         }
 
-		string tourID = "webID";
+		string tourID = GameSettings.WEB_LEADERBOARD;
 		if (GameSettings.getPlatform() == GameSettings.PlatformTypes.ios) {
 			tourID = GameSettings.IOS_LEADERBOARD;
 		} else if (GameSettings.getPlatform() == GameSettings.PlatformTypes.android) {

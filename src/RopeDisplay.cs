@@ -98,12 +98,12 @@ public class RopeDisplay : BasicObject
 		isSafe = safe;
 		// Align 1 is a left half branch, 2 a right half branch mirrored by a negative x scale; any
 		// other value is a full-width rope.
-		if (ropeAlign == 1) {
+		if (ropeAlign == GameController.ALIGN_LEFT) {
 			_branchType = Utils.randomDistribution (0, halfBranches.Length - 1, 1);
 			_sr.sprite = halfBranches [_branchType];
 			ropeType = LEFT;
 			_isBranch = true;
-		} else if (ropeAlign == 2) {
+		} else if (ropeAlign == GameController.ALIGN_RIGHT) {
 			_branchType = Utils.randomDistribution (0, halfBranches.Length - 1, 1);
 			_sr.sprite = halfBranches [_branchType];
 			ropeType = RIGHT;

@@ -68,7 +68,7 @@ public class ContactTests {
 		// No safe rope scores, not even the one that ends the boost.
 		for (int frame = 0; frame < 180; frame++) {
 			int score = GameController.score;
-			Host.Wait(1 / 60f);
+			Host.Wait(Engine.FrameTime);
 			if (GameController.score > score) Assert.DoesNotContain(GameObject.FindGameObjectsWithTag("Rope"), r => r.GetComponent<RopeDisplay>() is RopeDisplay rd && rd.id == Bc.ropeID && rd.isSafe);
 		}
 		Assert.True(GameController.score >= 8);

@@ -66,7 +66,7 @@ public class AnimatedScoreDisplay : MonoBehaviour {
 		int len = scoreStr.Length;
 
 		float offsetAccum = 0f;
-		float halfWidthAccum = 0f;
+		float halfWidth = 0f;
 		// Starts at minus one spacer so the total width counts spacers only between digits; two
 		// digits 0.1 wide give 0.1+0.1+0.02 = 0.22.
 		_width = -_spacer;
@@ -83,8 +83,8 @@ public class AnimatedScoreDisplay : MonoBehaviour {
 
 			// Use half the current width for back shifting
 			_width += nf.GetComponent<Renderer>().bounds.size.x + _spacer;
-			halfWidthAccum = nf.GetComponent<Renderer>().bounds.size.x*0.5f;
-			offsetAccum += halfWidthAccum;
+			halfWidth = nf.GetComponent<Renderer>().bounds.size.x*0.5f;
+			offsetAccum += halfWidth;
 
 			// offset last shifted value
 			Vector3 localPos = nf.transform.localPosition;
@@ -94,7 +94,7 @@ public class AnimatedScoreDisplay : MonoBehaviour {
 			nf.transform.localPosition = localPos;
 
 
-			offsetAccum +=_spacer+halfWidthAccum;
+			offsetAccum +=_spacer+halfWidth;
 
 		}
 

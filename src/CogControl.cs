@@ -20,8 +20,8 @@ public class CogControl : MonoBehaviour {
 
 		// The inset is 70% of the sprite's width, so the cog sits just inside the top-right
 		// corner.
-		float scale = (this.GetComponent<Renderer> ().bounds.size.x)*0.7f;
-		Vector3 position = new Vector3 (_gc.edgeRight - scale, _gc.edgeTop - scale, 0f);
+		float inset = (this.GetComponent<Renderer> ().bounds.size.x)*0.7f;
+		Vector3 position = new Vector3 (_gc.edgeRight - inset, _gc.edgeTop - inset, 0f);
 		this.transform.position = position;
 		_pos = position;
 	}

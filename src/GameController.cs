@@ -439,9 +439,8 @@ public class GameController : MonoBehaviour {
     }
 
     /// <summary>
-    /// Takes the next queued set string, or a half-rope set when special is 1 or 2, and spawns one
-    /// object per comma-separated entry. The ALIGN_LEFT and ALIGN_RIGHT values passed in as special
-    /// match R_FLY_STATIC and R_FLY_HORI, so aligned rows always draw from the half sets.
+    /// Takes the next queued set string, or a half-rope set when special is ALIGN_LEFT or
+    /// ALIGN_RIGHT, and spawns one object per comma-separated entry.
     /// </summary>
     private void objectCreationManager(int special, int id) {
         // Refills the queue through the generator, which calls AddToSet; the set is taken from
@@ -451,9 +450,9 @@ public class GameController : MonoBehaviour {
         }
         string tSet = string.Empty;
 
-        if (special == R_FLY_STATIC) {
+        if (special == ALIGN_LEFT) {
             tSet = generateHalfSet(special);
-        } else if (special == R_FLY_HORI) {
+        } else if (special == ALIGN_RIGHT) {
             tSet = generateHalfSet(special);
         } else {
             tSet = _sets[0];
@@ -825,9 +824,9 @@ public class GameController : MonoBehaviour {
 
     private string generateHalfSet(int which) {
         string halfSet = string.Empty;
-        if (which == R_FLY_STATIC) {
+        if (which == ALIGN_LEFT) {
             halfSet = _gen.GetHalfRopeObj(which);
-        } else if (which == R_FLY_HORI) {
+        } else if (which == ALIGN_RIGHT) {
             halfSet = _gen.GetHalfRopeObj(which);
         }
         return halfSet;
@@ -1001,9 +1000,8 @@ public class GameController : MonoBehaviour {
 			SoundManager.PlaySFX(SoundManager.SFXTypes.bug_collected_9, 0.7f, 1.0f, false, false);
 		}
 
-		// This compares against R_EMACIATED_FLYER_DOUBLE, which is 10, so the tenth bug starts a
-		// boost and resets the count to 0.
-		if (_bugCount >= R_EMACIATED_FLYER_DOUBLE) {
+		// The tenth bug starts a boost and resets the count to 0.
+		if (_bugCount >= 10) {
 			SoundManager.PlaySFX(SoundManager.SFXTypes.bug_collected_10, 0.8f, 1.0f, false, false);
             _bugCount = 0;
             boostBird = true;

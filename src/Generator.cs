@@ -134,36 +134,36 @@ public class Generator : MonoBehaviour {
 	public void createBestTag(Vector3 pos, Transform mt)
 	{
 
-		GameObject bug;
+		GameObject bestTag;
 
 		// Tags right of the centre line use the right-facing prefab. An x of exactly 0 counts as
 		// left.
 		if(pos.x > 0)
 		{
-			bug = (GameObject)Instantiate(BestRightPF);
+			bestTag = (GameObject)Instantiate(BestRightPF);
 
 		}else
 		{
-			bug = (GameObject)Instantiate(BestLeftPF);
+			bestTag = (GameObject)Instantiate(BestLeftPF);
 		}
-		bug.transform.parent = mt;
-		bug.transform.localPosition = pos;
+		bestTag.transform.parent = mt;
+		bestTag.transform.localPosition = pos;
 	}
 	public void createBestTagToday(Vector3 pos, Transform mt)
 	{
 
-		GameObject bug;
+		GameObject bestTag;
 
 		if(pos.x > 0)
 		{
-			bug = (GameObject)Instantiate(TodayRightPF);
+			bestTag = (GameObject)Instantiate(TodayRightPF);
 			
 		}else
 		{
-			bug = (GameObject)Instantiate(TodayLeftPF);
+			bestTag = (GameObject)Instantiate(TodayLeftPF);
 		}
-		bug.transform.parent = mt;
-		bug.transform.localPosition = pos;
+		bestTag.transform.parent = mt;
+		bestTag.transform.localPosition = pos;
 	}
 	
 	
@@ -339,9 +339,9 @@ public class Generator : MonoBehaviour {
 		f.transform.position = posf;
 
 
-		FoliageGroup fgb = f.GetComponent<FoliageGroup>();
-		fgb.setUp(0, this, isFirst);
-		fgb.SetHeight();
+		FoliageGroup fgFront = f.GetComponent<FoliageGroup>();
+		fgFront.setUp(0, this, isFirst);
+		fgFront.SetHeight();
 		if(pos.x > 0)
 		{
 			f.transform.localScale = new Vector3 (-1f,1f,1f);

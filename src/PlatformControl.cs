@@ -52,16 +52,16 @@ public class PlatformControl : MonoBehaviour {
 		_vx += dx * 0.1f;
 	}
 	
-	private float clampDX(float vel){
-		UnityEngine.Debug.Log("clamp dx " + vel);
-		if (Mathf.Abs(vel) > maxDX) {
-			if (vel > 0) {
+	private float clampDX(float dx){
+		UnityEngine.Debug.Log("clamp dx " + dx);
+		if (Mathf.Abs(dx) > maxDX) {
+			if (dx > 0) {
 				return maxDX;
 			}else{
 				return -maxDX;
 			}
 		}else{
-			return vel;
+			return dx;
 		}
 	}
 	

@@ -21,14 +21,14 @@ public class RalnozoIntroControl : BasicUI {
 
 	// Use this for initialization
 	void Awake () {
-		float modelWidth = 1.775f;
+		float modelRatio = 1.775f;
 		float fWidth = Screen.width;
 		float fHeight = Screen.height;
 		float rat = fHeight/fWidth;
 
-		// Camera size follows the screen aspect, taken against a 1.775 width-to-height model; a
-		// wider screen gives a smaller size.
-		Camera.main.orthographicSize = 1.87f * (rat/modelWidth);
+		// Camera size follows the screen aspect, taken against a model with a height-to-width
+		// ratio of 1.775; a wider screen gives a smaller size.
+		Camera.main.orthographicSize = 1.87f * (rat/modelRatio);
 		_sr = GetComponent<Renderer>() as SpriteRenderer;
 		_index = 0;
 		_fGap = 1f/fps;

@@ -109,8 +109,8 @@ public class ScoresScreen : MonoBehaviour {
 		asd.numToDisplay = GameController.score;
 		asd.setDigitSortingLayer(GetComponent<Renderer>().sortingOrder + 3);
 		
-		float dist = 1f;
-		asd.slideIn(4f, 0f, new Vector3(0, 0.69f, 0), dist);	
+		float delay = 1f;
+		asd.slideIn(4f, 0f, new Vector3(0, 0.69f, 0), delay);	
 	}
 	
 	private void addBestScore(){

@@ -40,8 +40,8 @@ public class StarFalling : MonoBehaviour
 
 	void offTheBottomDetection ()
 	{		
-		float bottom = GetComponent<Renderer> ().bounds.max.y;
-		if (bottom < _gc.edgeBtm) {
+		float top = GetComponent<Renderer> ().bounds.max.y;
+		if (top < _gc.edgeBtm) {
 			Destroy (gameObject);
 		}
 	}

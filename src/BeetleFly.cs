@@ -42,7 +42,7 @@ public class BeetleFly : MonoBehaviour
 		}
 
 		// Once within 0.01 of the target, a new random target is picked around (0, 1).
-		float dist = Utils.distance(new Vector2(_curPos.x, _curPos.y), new Vector2(_targetPoint.x,_targetPoint.y));
+		float dist = Utils.distance(new Vector2(_curPos.x, _curPos.y), _targetPoint);
 		if (dist < 0.01f) {
 			_targetPoint = clampV2(flutter(0.5f, 1f));
 		}

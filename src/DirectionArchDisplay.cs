@@ -159,12 +159,7 @@ public class DirectionArchDisplay : MonoBehaviour {
 			GameObject go = _dots[i];
 			SpriteRenderer sr = go.GetComponent<Renderer>() as SpriteRenderer;
 
-			float sAlpha = 0f; 
-			if(sAlpha < 0f){
-				sAlpha = 0f;
-			}
-			
-			sr.color = new Color (1f, 1f, 1f, sAlpha);
+			sr.color = new Color (1f, 1f, 1f, 0f);
 		}
 	}
 
@@ -173,7 +168,6 @@ public class DirectionArchDisplay : MonoBehaviour {
 	/// </summary>
 	void fadeWhiteDotAlpha(){
 		_alpha -= 0.02f;
-		float incAlpha = _alpha;
 
 		for (int i = 0; i < _numDots; i++) {
 			int ii = _numDots - i; 
@@ -182,7 +176,7 @@ public class DirectionArchDisplay : MonoBehaviour {
 			SpriteRenderer sr = go.GetComponent<Renderer>() as SpriteRenderer;
  
 			// Dot 0 is dimmed by 1.0 and dot 9 by 0.1, so near dots vanish before far ones.
-			float sAlpha = incAlpha - (ii * 0.1f); 
+			float sAlpha = _alpha - (ii * 0.1f); 
 			if(sAlpha < 0f){
 				sAlpha = 0f;
 			}

@@ -222,17 +222,13 @@ public class EmaciatedFlyFast : BasicObject {
 	void stateManager(){
 		// if peek state then ease towards the nearest edge and then start moving 
 		if (_displayState == PEEK) {
-			float a = _curPos.x;
-			
 			if(_curPos.x < 0){
 				// Each frame moves 10% of the way to the nearest edge, a smooth ease that never
 				// quite arrives.
-				a = _curPos.x*0.9f + _gc.edgeLeft*0.1f;
-				_curPos.x = a;
+				_curPos.x = _curPos.x*0.9f + _gc.edgeLeft*0.1f;
 
 			}else{
-				a = _curPos.x*0.9f + _gc.edgeRight*0.1f;
-				_curPos.x = a;
+				_curPos.x = _curPos.x*0.9f + _gc.edgeRight*0.1f;
 			}
 
 			transform.localPosition = _curPos;

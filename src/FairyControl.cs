@@ -127,7 +127,7 @@ public class FairyControl : MonoBehaviour {
 		GameObject imprint = Instantiate(FairyImprintPF) as GameObject;
 		imprint.transform.parent = _gc.GetMasterTransform();
 		imprint.transform.localPosition = _curPos;
-		FadeOut fo = imprint.GetComponent<FadeOut>() as FadeOut;
+		FadeOut fo = imprint.GetComponent<FadeOut>();
 		fo.SetSprite(_sr.sprite);
 		fo.StartToFade ();
 

@@ -1283,7 +1283,7 @@ public class GameController : MonoBehaviour {
         SpilGamesAPI.instance.hideLogo();
         _prevState = state;
 		state = CREDITS;
-		GameObject credits = (GameObject)GameObject.Instantiate(creditsPF);
+		GameObject.Instantiate(creditsPF);
 		
 	}
 
@@ -1295,7 +1295,7 @@ public class GameController : MonoBehaviour {
     public void openScores() {
         _prevState = state;
         state = SCORES;
-        GameObject scores = (GameObject)GameObject.Instantiate(scoresPF);
+        GameObject.Instantiate(scoresPF);
     
     }
 

@@ -107,8 +107,7 @@ public class Generator : MonoBehaviour {
 		// width is 5 / 5 = 1, giving slots at -2, -1, 0, 1, 2. These are the left edges offset
 		// from the centre, not slot midpoints.
 		for(int i = -2; i < numSlots-2; i ++){
-			float x = (0+(i*slotWidth));
-			slots.Add(x);
+			slots.Add(i*slotWidth);
 		}
 
 	}
@@ -127,7 +126,7 @@ public class Generator : MonoBehaviour {
 
 	public void addBugGage()
 	{
-		GameObject bug = (GameObject)Instantiate(BugGagePF);
+		Instantiate(BugGagePF);
 
 	}
 
@@ -181,8 +180,7 @@ public class Generator : MonoBehaviour {
 	/// alignType is not used here; every alignment gets the same half-rope object.
 	/// </summary>
 	public string GetHalfRopeObj(int alignType){
-		string s = _gp.GetHalfObj();
-		return s;
+		return _gp.GetHalfObj();
 	}
 
 	public void GetChaserSet(int lvl, GameController gc){
@@ -523,7 +521,7 @@ public class Generator : MonoBehaviour {
 
 	public void addBoostSpeedLines(){
 
-		GameObject b = (GameObject)Instantiate(BoostSpeedlinesAnimPF);
+		Instantiate(BoostSpeedlinesAnimPF);
 	}
 
 	public void addStarAnim(Vector3 pos){

@@ -80,8 +80,6 @@ public class MenuControl : MonoBehaviour
 		// Top of the menu at the bottom edge; Update destroys everything once the menu passes
 		// below this.
 		_endPos = new Vector3 (0, _gc.edgeBtm - _height * 0.5f, 0);
-	
-		v3 = transform.position;
 
 		displayScores ();
 		displayButtons ();

@@ -143,13 +143,10 @@ public class RopeCrawler : BasicObject
 		_dy += Time.deltaTime;
 		pos.y -= _dy * Time.deltaTime;
 
-		float deg;
 		Quaternion rot = gameObject.transform.rotation;
 		// The quaternion z component is nudged directly, so the body tilts a little further each
 		// frame.
-		deg = rot.z;
-		deg += Time.deltaTime;
-		rot.z = deg;
+		rot.z += Time.deltaTime;
 		transform.rotation = rot;
 
 		return pos;

@@ -8,26 +8,20 @@ public class SaveData : MonoBehaviour {
 	/// Returns 0 when no high score has been saved yet.
 	/// </summary>
 	public static int getHighScore(){//=========return current highscore
-		int highScore=0;
-		highScore = PlayerPrefs.GetInt("highScore");
-		return highScore;
+		return PlayerPrefs.GetInt("highScore");
 	}
 	public static void saveTodayHighScore(int score){//=========save daily high score
 		PlayerPrefs.SetInt("todayHighscore", score);
 	}
 	public static int getTodayHighScore(){//=========get today's high score
-		int myScore=0;
-		myScore=PlayerPrefs.GetInt("todayHighscore");
-		return myScore;
+		return PlayerPrefs.GetInt("todayHighscore");
 	}
 	public static void setDayLastPlayed(int dayOfYear){//=======record the last day played
 		PlayerPrefs.SetInt ("dayLastPlayed", dayOfYear);
 	}
 	public static int getLastPlayedDay(){//===========get last day played
-		// GetInt gives 0 for a missing key, so this returns 0, not -1, before any day is stored.
-		int lastDay=-1;
-		lastDay=PlayerPrefs.GetInt ("dayLastPlayed");
-		return lastDay;
+		// GetInt gives 0 for a missing key, so this returns 0 before any day is stored.
+		return PlayerPrefs.GetInt ("dayLastPlayed");
 	}
 	public static void clearAllSaveData(){//=======clear all save data
 		// Removes every PlayerPrefs key, achievements and scores included.

@@ -133,7 +133,6 @@ public class ScoresScreen : MonoBehaviour {
 			go.transform.position = stepV3;
 			_highScoreLines.Add(go);
 			stepV3.y -= 0.12f;
-			HighScoreLine hsl = go.GetComponent<HighScoreLine>();
 		}
 		
 	}
@@ -196,10 +195,6 @@ public class ScoresScreen : MonoBehaviour {
 	/// </summary>
 	protected void UpdateHighScoreTable(){
 		int offset = scorePage * 10;
-		int list_count = (scorePage+1) * 10;
-		if (list_count >= HighScore.instance.highScores.Count){
-			list_count = HighScore.instance.highScores.Count;
-		}
 		
 		for (int i = 0; i < 10; i++){
 			_highScoreLines[i].GetComponent<HighScoreLine>().displayRank((offset + i + 1).ToString() + ".");

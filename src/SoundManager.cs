@@ -268,9 +268,9 @@ public class SoundManager : MonoBehaviour {
 	/// </summary>
 	private static AudioClip GetSoundEffect(SFXTypes effectToPlay){
 		
-		string name = "Audio/SFX/";
+		string folder = "Audio/SFX/";
 		string sfxName = effectToPlay.ToString(); 
-		string fullPath = name + sfxName;
+		string fullPath = folder + sfxName;
 		
 		return Resources.Load(fullPath) as AudioClip;
 
@@ -298,13 +298,11 @@ public class SoundManager : MonoBehaviour {
 	}
 	
 	public static void pauseMusic(){
-		AudioSource pauseMusicAudioSourceInstance = GetMusicAudioSource ();
-		pauseMusicAudioSourceInstance.Pause ();
+		GetMusicAudioSource ().Pause ();
 	}
 	
 	public static void restartMusic(){
-		AudioSource pauseMusicAudioSourceInstance = GetMusicAudioSource ();
-		pauseMusicAudioSourceInstance.UnPause ();
+		GetMusicAudioSource ().UnPause ();
 	}
 	
 	private static AudioClip GetMusic(SoundMusicTypes musicToPlay){
@@ -361,8 +359,7 @@ public class SoundManager : MonoBehaviour {
 	
 	public static void stopMusic(){///////////stop music
 		
-		AudioSource pauseMusicAudioSourceInstance = GetMusicAudioSource ();
-		pauseMusicAudioSourceInstance.Stop();
+		GetMusicAudioSource ().Stop();
 	}
 	
 	/// <summary>

@@ -80,7 +80,6 @@ public class TitleMenu : BasicUI
 		pos.y = 1.21f;
 		_licensingLogo= (GameObject) Instantiate(licensingLogoPF, pos, Quaternion.identity);
 
-		Renderer sr = _licensingLogo.GetComponent<Renderer>();
 		
 		// The Google Plus button exists only on Android; GooglePlusIntersect copes with it being
 		// absent.
@@ -280,8 +279,6 @@ public class TitleMenu : BasicUI
         if (_licensingPlayMoreGames != null)   Destroy(_licensingPlayMoreGames);
 		if (_licensingLogo != null)	        Destroy(_licensingLogo);
 		
-		if (_copyright != null)		        Destroy(_copyright);
-		if (_copyright != null)		        Destroy(_copyright);
 		if (_copyright != null)		        Destroy(_copyright);
 		if (_touch != null)			        Destroy(_touch);
 		if (_googlePlus != null)	        Destroy(_googlePlus);

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The components written for the missing pieces: camera shake, feathers and fading stars, the death line, foliage.
+// Camera shake, feathers and fading stars, the death line, foliage.
 public class ComponentTests {
 	[Fact]
 	public void TheCameraSettlesBackAfterAShake() {

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 4, 5 and 7: the bird's contacts with bugs, hazards and the fairy, and what follows them.
+// The bird's contacts with bugs, hazards and the fairy, and what follows them.
 public class ContactTests {
 	static BirdControl Bc { get { return Play.Bird.GetComponent<BirdControl>(); } }
 	static Generator Gen { get { return GameObject.FindWithTag("GameController").GetComponent<Generator>(); } }

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
-// The end menu (jobs 6, 13, 14), pause (8), credits (9), scores (10) and the QA keys (15).
+// The end menu, its platform buttons and the exit, pause, credits, scores and the QA keys.
 public class MenuTests {
 	// Slings the bird up rope after rope until it dies, then lets the end menu drop in.
 	static void Die() {

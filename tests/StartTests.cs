@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The intro (job 1), the title (2), a first jump (3), sound (11) and achievements (12).
+// The intro, the title, a first jump, sound and achievements.
 public class StartTests {
 	static GameObject Named(string name) {
 		return Engine.Live().FindLast(g => g.name == name);

@@ -39,10 +39,8 @@ namespace UnityEngine {
 		internal readonly List<Component> components = new List<Component>();
 		internal bool isPrefab;
 		internal bool keepOnLoad;
-		internal long order;
 		public string tag = "Untagged";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) {
 			this.name = name;
 			Transform t = new Transform();
@@ -81,13 +79,13 @@ namespace UnityEngine {
 			return c;
 		}
 		public static GameObject FindWithTag(string tag) {
-			foreach (GameObject go in Engine.live()) if (go.tag == tag) return go;
+			foreach (GameObject go in Engine.liveObjects()) if (go.tag == tag) return go;
 			return null;
 		}
 		public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
 		public static GameObject[] FindGameObjectsWithTag(string tag) {
 			List<GameObject> found = new List<GameObject>();
-			foreach (GameObject go in Engine.live()) if (go.tag == tag) found.Add(go);
+			foreach (GameObject go in Engine.liveObjects()) if (go.tag == tag) found.Add(go);
 			return found.ToArray();
 		}
 	}
@@ -95,7 +93,7 @@ namespace UnityEngine {
 	public class Component : Object {
 		public GameObject gameObject { get; internal set; }
 		public Transform transform { get { return gameObject.transform; } }
-		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
+		public string tag { get { return gameObject.tag; } }
 		public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
@@ -141,7 +139,6 @@ namespace UnityEngine {
 
 		// Setting the parent keeps the world position, rotation and scale.
 		public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays) {
 			Vector3 pos = position;
 			Quaternion rot = rotation;

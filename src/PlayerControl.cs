@@ -132,9 +132,9 @@ public class PlayerControl : MonoBehaviour {
 		if (springForceY < 0.02f) {
 			return;
 		}
-		float temp = 5.5f;
-		float xV = springForceX * temp;
-		float yV = springForceY * temp;
+		float launchScale = 5.5f;
+		float xV = springForceX * launchScale;
+		float yV = springForceY * launchScale;
 
 		// Very small pulls are ignored; the launch speed is 5.5 times the force.
 		if (Mathf.Abs(springForceY) < 0.2f && Mathf.Abs(springForceX) < 0.1f) {
